@@ -42,7 +42,7 @@ namespace UnityEngine
         }
 
         public bool activeSelf => self;
-        public bool activeInHierarchy => self && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => self && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public bool active { get => self; set => SetActive(value); }
         public void SetActive(bool value) { self = value; Player.Wake(this); }
         public T AddComponent<T>() where T : Component, new() { var c = Add(new T()); Player.Wake(this); return c; }
