@@ -109,7 +109,10 @@ public static class Game
         if (blinking != null && blinking.blinkingObject.activeSelf) lines.Add("text: " + blinking.blinkingObject.GetComponent<Text>().text);
         var background = UnityEngine.Object.FindObjectOfType<ChooseBackground>();
         if (background != null)
-            lines.Add("background: " + (string.Join(", ", Enumerable.Range(0, background.transform.childCount).Select(background.transform.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)) is var shown && shown != "" ? shown : "none"));
+        {
+            var shown = Enumerable.Range(0, background.transform.childCount).Select(background.transform.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name);
+            lines.Add("background: " + (shown.Any() ? string.Join(", ", shown) : "none"));
+        }
         var buttons = UnityEngine.Object.FindObjectsOfType<Button>();
         if (buttons.Length > 0) lines.Add("buttons: " + string.Join(" | ", buttons.Select(Caption)));
         if (buttons.Any(b => !b.interactable)) lines.Add("off: " + string.Join(" ", buttons.Where(b => !b.interactable).Select(Caption)));
