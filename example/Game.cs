@@ -98,7 +98,7 @@ public static class Game
         var collapse = UnityEngine.Object.FindObjectsOfType<Collapse>();
         if (kinetic != null)
             lines.Add("moves: " + kinetic.numMoves + (exit != null && exit.GetComponentInChildren<ParticleSystem>().isPlaying ? ", exit lit" : "") +
-                string.Concat(collapse.Select(c => ", collapse tile " + Cell(c) + (c.transform.position.y < -0.3f ? " falling" : ""))));
+                string.Concat(collapse.Select(c => ", collapse tile " + Cell(c) + (c.transform.position.y < -0.5f ? " falling" : ""))));
         var camera = UnityEngine.Object.FindObjectOfType<CameraMovement>();
         if (camera != null && camera.totalRotationAmount > 0) lines.Add("view turned: " + camera.totalRotationAmount.ToString("0", CultureInfo.InvariantCulture));
         var lesson = UnityEngine.Object.FindObjectOfType<Tutorial>();

@@ -20,10 +20,10 @@ public static class Scenes
 
     static readonly (Bumper.Side side, Vector3 at, Vector3 size)[] bumpers =
     {
-        (Bumper.Side.up, new Vector3(0, 0, 0.5f), new Vector3(0.8f, 0.2f, 0.08f)),
-        (Bumper.Side.down, new Vector3(0, 0, -0.5f), new Vector3(0.8f, 0.2f, 0.08f)),
-        (Bumper.Side.right, new Vector3(0.5f, 0, 0), new Vector3(0.08f, 0.2f, 0.8f)),
-        (Bumper.Side.left, new Vector3(-0.5f, 0, 0), new Vector3(0.08f, 0.2f, 0.8f)),
+        (Bumper.Side.up, new Vector3(0, 0, 0.5f), new Vector3(0.8f, 0.1f, 0.08f)),
+        (Bumper.Side.down, new Vector3(0, 0, -0.5f), new Vector3(0.8f, 0.1f, 0.08f)),
+        (Bumper.Side.right, new Vector3(0.5f, 0, 0), new Vector3(0.08f, 0.1f, 0.8f)),
+        (Bumper.Side.left, new Vector3(-0.5f, 0, 0), new Vector3(0.08f, 0.1f, 0.8f)),
     };
 
     // Scene 0 first; the names are those that src/ loads.
@@ -193,14 +193,15 @@ public static class Scenes
         }
     }
 
-    // Cells are one unit apart on x and z; tiles lie under y 0, pieces and walls stand on them.
+    // Cells are one unit apart on x and z, at y -0.25, where pieces and walls stand. Tile tops lie just
+    // under y -0.4: Slider's ray down finds one from a piece and from a sunk static (y -0.4) alike.
     static void Board(string[] floor, string[] pieces)
     {
         int rows = floor.Length;
         for (int r = 0; r < rows; r++)
             for (int x = 0; x < floor[r].Length; x++)
             {
-                var cell = new Vector3(x, 0, rows - 1 - r);
+                var cell = new Vector3(x, -0.25f, rows - 1 - r);
                 if (floor[r][x] != ' ') Tile(cell, floor[r][x]);
                 if (pieces[r][x] == '#') Solid("Wall", cell, Vector3.one);
                 else if (pieces[r][x] != '.') Piece(cell, pieces[r][x]);
@@ -228,7 +229,7 @@ public static class Scenes
 
     static void Tile(Vector3 cell, char kind)
     {
-        var g = Solid(kind == 'T' ? "Target" : kind == 'E' ? "Exit" : kind == 'C' ? "Collapse tile" : "Floor", cell + Vector3.down * 0.25f, new Vector3(1, 0.2f, 1));
+        var g = Solid(kind == 'T' ? "Target" : kind == 'E' ? "Exit" : kind == 'C' ? "Collapse tile" : "Floor", cell + Vector3.down * 0.22f, new Vector3(1, 0.1f, 1));
         if (kind == 'T') g.AddComponent<DetectBox>();
         if (kind == 'C') g.AddComponent<Collapse>();
         if (kind == 'E')
@@ -240,7 +241,7 @@ public static class Scenes
 
     static void Piece(Vector3 cell, char kind)
     {
-        var g = Solid("Crystal", cell, new Vector3(0.9f, 0.2f, 0.9f));
+        var g = Solid("Crystal", cell, new Vector3(0.9f, 0.1f, 0.9f));
         g.tag = kind == 'K' ? "Player" : kind == 'S' ? "Box" : kind == 'M' ? "Mimic" : "IceBox";
         foreach (var b in bumpers) Solid("Bumper", cell + b.at, b.size, true, g).AddComponent<Bumper>().side = b.side;
         var slider = g.AddComponent<Slider>();

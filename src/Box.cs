@@ -19,6 +19,9 @@ public class Box : MonoBehaviour {
 		if (GameObjectsManager.allBoxesInPlace && !GameObjectsManager.boxesAreDown) {
 			bool allDown = true;
 			foreach (Box b in GameObjectsManager.boxes) {
+				// A static that fell off the board was destroyed and is skipped.
+				if (b == null)
+					continue;
 				if (b.transform.position.y > -.4f) {
 					b.transform.position += Vector3.down * Time.deltaTime * dropSpeed;
 					allDown = false;

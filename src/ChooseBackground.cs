@@ -15,9 +15,8 @@ public class ChooseBackground : MonoBehaviour {
 			backgroundTransforms[i] = transform.GetChild(i);
 		}
 
-		// Rounding gives the first and last child half the chance of the others; a parent with no
-		// children fails here.
-		int randIndex = Mathf.RoundToInt (Random.value * (backgroundTransforms.Length - 1));
+		// Each child is equally likely; a parent with no children fails here.
+		int randIndex = Random.Range (0, backgroundTransforms.Length);
 
 		backgroundTransforms[randIndex].gameObject.SetActive(true);
 	}

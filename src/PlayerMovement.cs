@@ -157,11 +157,12 @@ public class PlayerMovement : MonoBehaviour {
         }
 
         // A direction stays set while the swipe holds, so this runs each frame; moves already
-        // under way stop new ones through anyBoxIsMoving.
+        // under way stop new ones through anyBoxIsMoving. Only a move made adds to the move counter.
         if (inputDirection == InputDirection.up)
         {
             if (slider.CheckSideAndMove(Bumper.Side.up))
             {
+                numMoves++;
                 // Mimics copy only successful player moves, and stop copying once boxesAreDown is
                 // set.
                 if(!GameObjectsManager.boxesAreDown)
@@ -172,6 +173,7 @@ public class PlayerMovement : MonoBehaviour {
         {
             if (slider.CheckSideAndMove(Bumper.Side.right))
             {
+                numMoves++;
                 if (!GameObjectsManager.boxesAreDown)
                     MoveMimics(Bumper.Side.right);
             }
@@ -180,6 +182,7 @@ public class PlayerMovement : MonoBehaviour {
         {
             if (slider.CheckSideAndMove(Bumper.Side.down))
             {
+                numMoves++;
                 if (!GameObjectsManager.boxesAreDown)
                     MoveMimics(Bumper.Side.down);
             }
@@ -188,17 +191,12 @@ public class PlayerMovement : MonoBehaviour {
         {
             if (slider.CheckSideAndMove(Bumper.Side.left))
             {
+                numMoves++;
                 if (!GameObjectsManager.boxesAreDown)
                     MoveMimics(Bumper.Side.left);
             }
         }
 
-        // add to move counter
-        if (inputDirection != InputDirection.none)
-        {
-            numMoves++;
-        }
-        
 	}
 
     void MoveMimics(Bumper.Side side)

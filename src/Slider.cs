@@ -38,8 +38,8 @@ public class Slider : MonoBehaviour {
             {
                 AudioScript.audioScript.PlayFalling();
                 Invoke("ReloadLevel", 2);
-                makeFall = true;
             }
+            makeFall = true;
         }
 
         // Ice boxes never fall, though makeFall still stops them from moving.

@@ -24,8 +24,7 @@ public class TouchData
     public static void Init(uint touchesUsed)
     {
         Debug.Log(touchesUsed);
-        // fingerId indexes this array directly, so a finger id at or above touchesUsed goes out of
-        // range.
+        // fingerId indexes this array directly, so Update skips a finger id at or above touchesUsed.
         touchData = new TouchData[touchesUsed];
 
         for (uint i = 0; i < touchesUsed; i++)
@@ -49,6 +48,9 @@ public class TouchData
         // no need to check touchCount here, since the foreach breaks the moment it is empty, so if there are no touches its fine
         foreach (Touch t in Input.touches)
         {
+            if (t.fingerId >= touchData.Length)
+                continue;
+
             // save touch information
             touchData[t.fingerId].touchClassInstance = t;
 

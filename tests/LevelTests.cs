@@ -42,16 +42,22 @@ public class LevelTests
     }
 
     [Fact]
-    public void OffTheEdgeTheKineticFallsAndTheLevelRestartsAfterTwoSeconds()
+    public void OffTheEdgeEveryPieceFallsAndTheKineticsFallRestartsTheLevelAfterTwoSeconds()
     {
         Fresh();
         Go("level2");
         Game.Do("swipe up");
         Assert.True(AudioScript.audioScript.fallingSource.isPlaying);
+        Assert.Contains("static 1,3 falling", Board);
         Player.Run(1.4f);
         Assert.Contains("Kinetic 2,3 falling", Board);
         Player.Run(0.5f);
         Assert.Equal(StartBoard, Board);
+        // The mimic below walks off the board: it falls and is gone, and the level goes on.
+        Game.Do("swipe right");
+        Game.Do("swipe down");
+        Player.Run(2);
+        Assert.Equal("board: static 0,2, static 1,2, Kinetic 3,1, static 4,2, mimic 2,0, frost 4,1, static 5,1, frost 5,0", Board);
     }
 
     [Fact]
@@ -60,8 +66,9 @@ public class LevelTests
         Fresh();
         Go("level2");
         var tile = Find<Collapse>();
+        float y = tile.transform.position.y;
         Player.Run(1);
-        Assert.Equal(-0.25f, tile.transform.position.y);
+        Assert.Equal(y, tile.transform.position.y);
         Game.Do("swipe right");
         Assert.True(tile == null);
     }

@@ -52,15 +52,16 @@ public class TutorialTests
     }
 
     [Fact]
-    public void TouchDataKeepsEachFingersTimesAndClearsOnlyEndedTouches()
+    public void TouchDataKeepsEachFingersTimesClearsOnlyEndedTouchesAndSkipsFingersPastItsCount()
     {
         Fresh();
         TouchData.Init(2);
         var at = new Vector2(100, 100);
         var held = new Touch { fingerId = 1, position = at, phase = TouchPhase.Stationary };
+        var third = new Touch { fingerId = 2, position = at, phase = TouchPhase.Stationary };
         foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
         {
-            Player.Touch(new Touch { fingerId = 0, position = at, phase = phase }, held);
+            Player.Touch(new Touch { fingerId = 0, position = at, phase = phase }, held, third);
             Player.Frame();
             TouchData.Update();
         }

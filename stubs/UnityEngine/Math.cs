@@ -120,5 +120,6 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random();
         public static float value => (float)source.NextDouble();
+        public static int Range(int min, int max) => source.Next(min, max);
     }
 }
