@@ -6,7 +6,7 @@ public class ChooseBackground : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// -1 turns backgrounds off, leaving all children inactive.
-		if (PlayerPrefs.GetInt ("backgroundsEnabled") == -1) {
+		if (PlayerPrefs.GetInt (Options.backgroundKey) == -1) {
 			return;
 		}
 
