@@ -86,7 +86,7 @@ public class GameState : MonoBehaviour {
 
         // Audio settings are applied here, so AudioScript.audioScript must already be set when
         // this Awake runs.
-        Options.LoadPrefences();
+        Options.LoadPreferences();
     }
 
     static void LevelCompletedNum(int levelCompleted)

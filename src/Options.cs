@@ -109,7 +109,7 @@ public class Options : MonoBehaviour {
         AudioScript.audioScript.slideSource.volume = value;
     }
 
-    public static void LoadPrefences()
+    public static void LoadPreferences()
     {
         float sfxVolume = GetFloatUsingKey(soundFXKey);
 
